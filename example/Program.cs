@@ -8,8 +8,8 @@ using UnityEngine;
 
 // The start: plays the engine's part. It builds the scene table, loads the first scene (Advisory unless named) and
 // runs frames in real time until Application.Quit or the end of its input, then one more second. Each input line is
-// key names separated by spaces, each held for 0.1 s with 0.1 s between them, or "click Script.Method", which calls
-// that public method of the live script as a UI button would.
+// key names separated by spaces, each held for 0.1 s, or "click Script.Method", which calls that public method of the
+// live script as a UI button would; one step starts every 0.2 s.
 Scenes.Register();
 EngineHost.Load(args.Length > 0 ? args[0] : "Advisory");
 
@@ -52,8 +52,8 @@ while (!EngineHost.QuitRequested && EngineHost.Time < end)
         else
         {
             EngineHost.Hold(step, 0.1f);
-            nextStep = EngineHost.Time + 0.2;
         }
+        nextStep = EngineHost.Time + 0.2;
     }
     if (lines.IsCompleted && steps.Count == 0 && end == double.MaxValue)
     {

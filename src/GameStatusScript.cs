@@ -9,7 +9,7 @@ using System.IO;
 /// </summary>
 public class GameStatusScript : MonoBehaviour
 {
-    private GameStatusScript gameStatusScript;          //Instancia única del script.        
+    private static GameStatusScript gameStatusScript;          //Instancia única del script.        
 
     public static float Score; 
     public float Scorefloat; 
@@ -31,8 +31,6 @@ public class GameStatusScript : MonoBehaviour
 
     void Awake()    //Primera función en ejecutarce. 
     {
-        // gameStatusScript is an instance field, so each new copy starts with it null and assigns
-        // itself here.
         if(gameStatusScript == null)            //Condición si la variable gameStatusScript esta vacía.
         {
             gameStatusScript = this;            //La variable gameStatusScript se convierte en la función actual.
