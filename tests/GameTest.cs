@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -17,13 +20,33 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
+    /// <summary>Each test starts as a new run of the game would: the scripts' static numbers at 0.</summary>
     protected GameTest()
     {
         EngineHost.SetPersistentDataPath(dataPath);
         Console.SetOut(log);
+        foreach (FieldInfo field in typeof(PlayerScript).Assembly.GetTypes().SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public)).Where(field => field.FieldType == typeof(float)))
+        {
+            field.SetValue(null, 0f);
+        }
     }
 
     protected string Log => log.ToString();
+
+    protected string SaveFile => Path.Combine(dataPath, "X-TaliliRinkdess.sav");
+
+    /// <summary>The scene loaded last, as the log tells it.</summary>
+    protected string Scene => Regex.Matches(Log, @"scene (\w+) loaded").Last().Groups[1].Value;
+
+    protected static T Find<T>() where T : MonoBehaviour
+    {
+        return EngineHost.Find<T>();
+    }
+
+    protected static void Run(double seconds)
+    {
+        EngineHost.Run(seconds);
+    }
 
     protected static void Press(string key)
     {
