@@ -410,18 +410,18 @@ public class ModelATrialScript : MonoBehaviour
             {
                 PlayerScript.AddExp = 1;
             }
-            if (BSAmount >= 5 && BSAmount <= 15)
+            else if (BSAmount >= 5 && BSAmount <= 15)
             {
                  PlayerScript.AddExp = 2;
                  BSAmount += 1;
                  BS += 1;
             }
-            if (BSAmount > 15 && BSAmount < 20)
+            else if (BSAmount > 15 && BSAmount < 20)
             {
                 BSAmount += 2;
                 BS += 2;
             }
-            if (BSAmount >= 20)
+            else if (BSAmount >= 20)
             {
                 PlayerScript.AddExp = 3;
                 BSAmount += 5;
@@ -474,18 +474,18 @@ public class ModelATrialScript : MonoBehaviour
             {
                 PlayerScript.AddExp = 1;
             }
-            if (BSAmount >= 5 && BSAmount <= 15)
+            else if (BSAmount >= 5 && BSAmount <= 15)
             {
                  PlayerScript.AddExp = 2;
                  BSAmount += 1;
                  BS += 1;
             }
-            if (BSAmount > 15 && BSAmount < 20)
+            else if (BSAmount > 15 && BSAmount < 20)
             {
                 BSAmount += 1;
                 BS += 1;
             }
-            if (BSAmount >= 20)
+            else if (BSAmount >= 20)
             {
                  PlayerScript.AddExp = 3;
                  BSAmount += 2;
@@ -530,14 +530,13 @@ public class ModelATrialScript : MonoBehaviour
         SpawnParticlePVoid();
 
         
-        // Example: BSAmount 15 becomes 17, and the next check sees 17 and does not add again since
-        // it runs before the second test only once.
+        // Example: BSAmount 15 becomes 17; the else keeps the next check from adding again.
         if (BSAmount <= 15)
             {
                 BSAmount += 2;
                 BS += 2;
             }
-            if (BSAmount > 15)
+            else if (BSAmount > 15)
             {
                 BSAmount += 3;
                 BS += 3;
