@@ -264,6 +264,7 @@ namespace UnityEngine
 
         internal static GameObject Instantiate(GameObject original, Vector3 position)
         {
+            bool wasBuilding = building;
             building = true;
             GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag, activeSelf = original.activeSelf };
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance) { [original] = copy };
@@ -289,7 +290,7 @@ namespace UnityEngine
             {
                 Wake(script);
             }
-            building = false;
+            building = wasBuilding;
             Print(copy.name + " created at " + position);
             return copy;
         }
