@@ -54,9 +54,8 @@ namespace UnityEngine
             get { return _volume; }
             set
             {
-                float clamped = value < 0f ? 0f : value > 1f ? 1f : value;
-                EngineHost.Show(gameObject, "volume ", EngineHost.Number(_volume), EngineHost.Number(clamped));
-                _volume = clamped;
+                EngineHost.Show(gameObject, "volume ", EngineHost.Number(_volume), EngineHost.Number(EngineHost.Clamp01(value)));
+                _volume = EngineHost.Clamp01(value);
             }
         }
 

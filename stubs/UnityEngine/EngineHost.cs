@@ -228,6 +228,11 @@ namespace UnityEngine
             Console.WriteLine("[" + frameTime.ToString("0.00", CultureInfo.InvariantCulture) + "] " + line);
         }
 
+        internal static float Clamp01(float value)
+        {
+            return value < 0f ? 0f : value > 1f ? 1f : value;
+        }
+
         internal static string Number(float value)
         {
             return value == 0f ? "0" : value.ToString("0.###", CultureInfo.InvariantCulture);

@@ -11,9 +11,8 @@ namespace UnityEngine.UI
             get { return _fillAmount; }
             set
             {
-                float clamped = value < 0f ? 0f : value > 1f ? 1f : value;
-                EngineHost.Show(gameObject, "fill ", EngineHost.Number(_fillAmount), EngineHost.Number(clamped));
-                _fillAmount = clamped;
+                EngineHost.Show(gameObject, "fill ", EngineHost.Number(_fillAmount), EngineHost.Number(EngineHost.Clamp01(value)));
+                _fillAmount = EngineHost.Clamp01(value);
             }
         }
 
