@@ -367,10 +367,10 @@ namespace UnityEngine
 
         private static void StartPending()
         {
-            foreach (MonoBehaviour script in Scripts(objects.ToArray()))
+            foreach (MonoBehaviour script in Scripts(objects))
             {
                 Wake(script);
-                if (!script.started && script.gameObject.activeSelf && !script.destroyed)
+                if (!script.started && script.gameObject.activeSelf)
                 {
                     script.started = true;
                     Call(script, "Start", null);
@@ -380,9 +380,9 @@ namespace UnityEngine
 
         private static void Each(string method)
         {
-            foreach (MonoBehaviour script in Scripts(objects.ToArray()))
+            foreach (MonoBehaviour script in Scripts(objects))
             {
-                if (script.gameObject.activeSelf && !script.destroyed)
+                if (script.gameObject.activeSelf)
                 {
                     Call(script, method, null);
                 }
