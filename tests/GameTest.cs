@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +14,8 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string dataPath = Directory.CreateTempSubdirectory().FullName;
+    /// <summary>The exception lines (type: message) that the test expects; any other in the log fails it.</summary>
+    protected readonly List<string> expectedExceptions = new List<string>();
     private readonly StringWriter log = new StringWriter();
 
     static GameTest()
@@ -54,8 +57,22 @@ public abstract class GameTest : IDisposable
         EngineHost.Run(0.2);
     }
 
+    /// <summary>How many times the log holds the exception line, which the test then expects.</summary>
+    protected int Exceptions(string line)
+    {
+        expectedExceptions.Add(line);
+        return ExceptionLines().Count(printed => printed == line);
+    }
+
+    // The stand-in prints a script's exception and plays on, so a test fails on one that it does not expect.
+    private string[] ExceptionLines()
+    {
+        return Regex.Matches(Log, @"^\[[\d.]+\] (\w*Exception: .*?)\r?$", RegexOptions.Multiline).Select(match => match.Groups[1].Value).ToArray();
+    }
+
     public void Dispose()
     {
         Directory.Delete(dataPath, true);
+        Assert.Empty(ExceptionLines().Except(expectedExceptions));
     }
 }

@@ -1,6 +1,5 @@
-using System;
+using System.Collections;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -26,18 +25,21 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void ASaveFileNamingATypeFromOutsideTheGameIsRefused()
+    public void ASaveFileNamingATypeFromOutsideTheGameIsRefusedAtTheStartAndTheStagePlaysOn()
     {
-        EngineHost.Load("Advisory");
-        SaveLoadData.SaveGameData(EngineHost.Find<GameStatusScript>());
-        string file = Directory.GetFiles(dataPath)[0];
-        using (FileStream stream = new FileStream(file, FileMode.Create))
+        using (FileStream stream = new FileStream(SaveFile, FileMode.Create))
         {
 #pragma warning disable SYSLIB0011
-            new BinaryFormatter().Serialize(stream, new Version(1, 2));
+            new BinaryFormatter().Serialize(stream, new ArrayList());
 #pragma warning restore SYSLIB0011
         }
 
-        Assert.Throws<SerializationException>(() => SaveLoadData.LoadGameData());
+        EngineHost.Load("TheLab2");
+        Run(0.1);
+        Press("g");
+
+        Assert.Equal(1, Exceptions("SerializationException: Unexpected type in save file: System.Collections.ArrayList"));
+        Assert.Equal(0f, GameStatusScript.CanLoad);
+        Assert.Equal(0.1f, Find<StageScript>().audioSource.volume, 3);
     }
 }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -310,11 +309,19 @@ namespace UnityEngine
         }
 
         // Runs a coroutine to its next yield; WaitForSeconds resumes at the first frame at or after its time, any
-        // other yield the next frame.
+        // other yield the next frame. An exception is printed and ends the coroutine.
         private static bool Step(Routine routine)
         {
-            if (!routine.body.MoveNext())
+            try
             {
+                if (!routine.body.MoveNext())
+                {
+                    return false;
+                }
+            }
+            catch (Exception e)
+            {
+                PrintException(e);
                 return false;
             }
             routine.due = Now + (routine.body.Current is WaitForSeconds wait ? wait.seconds : 0);
@@ -462,8 +469,14 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                PrintException(e.InnerException);
             }
+        }
+
+        // As Unity's console does: the exception's type and message on one line; the call ends, the frame goes on.
+        private static void PrintException(Exception e)
+        {
+            Print(e.GetType().Name + ": " + e.Message);
         }
 
         private static void Flush()
