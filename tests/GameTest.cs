@@ -15,7 +15,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string dataPath = Directory.CreateTempSubdirectory().FullName;
     /// <summary>The exception lines (type: message) that the test expects; any other in the log fails it.</summary>
-    protected readonly List<string> expectedExceptions = new List<string>();
+    private readonly List<string> expectedExceptions = new List<string>();
     private readonly StringWriter log = new StringWriter();
 
     static GameTest()
