@@ -91,13 +91,14 @@ public class GameStatusScript : MonoBehaviour
     {
         Score = PlayerScript.Score;
         OnLevel = StageScript.OnLevel;
+        Scorefloat = Score;
+        OnLevelfloat = OnLevel;
 
     }
 
     IEnumerator SavingGame()
     {
-        // The mirror fields are refreshed only in FixedUpdate, so the save writes the values from
-        // the last physics step.
+        // PassFloats also refreshes the score and level mirror fields that the save reads.
         PassFloats();
 
         Saving();

@@ -68,6 +68,7 @@ public class PlayerScript : MonoBehaviour
     public float Cero;
     public static float AddExp;
     public float AddExpfloat;
+    public float AddExpCooldown;
     public static float AddDoubleExp;
     public float AddDoubleExpfloat;
     public static float AttackTLevel;
@@ -206,16 +207,16 @@ public class PlayerScript : MonoBehaviour
         }
 
         // AddExp 1, 2 and 3 choose the small, medium and large award. Each coroutine clears AddExp
-        // to 0 after 0.05s.
-        if (AddExp == 1)
+        // to 0 after 0.05s; AddExpCooldown keeps the steps before that from starting it again.
+        if (AddExp == 1 && AddExpCooldown == 0)
         {
             StartCoroutine(AddExpACooldownVoid());
         }
-        if (AddExp == 2)
+        if (AddExp == 2 && AddExpCooldown == 0)
         {
             StartCoroutine(AddExpBCooldownVoid());
         }
-        if (AddExp == 3)
+        if (AddExp == 3 && AddExpCooldown == 0)
         {
             StartCoroutine(AddExpCCooldownVoid());
         }
@@ -386,6 +387,7 @@ public class PlayerScript : MonoBehaviour
     IEnumerator AddExpACooldownVoid()
     {
         AddExp = 1f;
+        AddExpCooldown = 1;
         if (AddDoubleExp == 0)
         {
             Score += 1;
@@ -396,6 +398,7 @@ public class PlayerScript : MonoBehaviour
         }
         yield return new WaitForSeconds(0.05f);
         AddExp = 0f;
+        AddExpCooldown = 0;
     }
 
     /// <summary>
@@ -404,6 +407,7 @@ public class PlayerScript : MonoBehaviour
     IEnumerator AddExpBCooldownVoid()
     {
         AddExp = 2f;
+        AddExpCooldown = 1;
         if (AddDoubleExp == 0)
         {
             Score += 2;
@@ -414,6 +418,7 @@ public class PlayerScript : MonoBehaviour
         }
         yield return new WaitForSeconds(0.05f);
         AddExp = 0f;
+        AddExpCooldown = 0;
     }
 
     /// <summary>
@@ -422,6 +427,7 @@ public class PlayerScript : MonoBehaviour
     IEnumerator AddExpCCooldownVoid()
     {
         AddExp = 3f;
+        AddExpCooldown = 1;
         if (AddDoubleExp == 0)
         {
             Score += 5;
@@ -432,6 +438,7 @@ public class PlayerScript : MonoBehaviour
         }
         yield return new WaitForSeconds(0.05f);
         AddExp = 0f;
+        AddExpCooldown = 0;
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public class SaveLoadData : MonoBehaviour
     public static void SaveGameData(GameStatusScript saveGameStatusScript)
     {
         GameStatus gameStatus = new GameStatus(saveGameStatusScript);
-        FileStream fileStream = new FileStream(Application.persistentDataPath + "/X-TaliliRinkdess.sav", FileMode.Create);
+        using FileStream fileStream = new FileStream(Application.persistentDataPath + "/X-TaliliRinkdess.sav", FileMode.Create);
         new BinaryFormatter().Serialize(fileStream, (object)gameStatus);
         fileStream.Close();
     }
@@ -26,7 +26,7 @@ public class SaveLoadData : MonoBehaviour
         string path = Application.persistentDataPath + "/X-TaliliRinkdess.sav";
         if (File.Exists(path))
         {
-            FileStream fileStream = new FileStream(path, FileMode.Open);
+            using FileStream fileStream = new FileStream(path, FileMode.Open);
             BinaryFormatter formatter = new BinaryFormatter();
             // This binder must be set before Deserialize. Without it, the file could name any
             // loadable type.

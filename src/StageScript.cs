@@ -319,8 +319,8 @@ public class StageScript : MonoBehaviour
         }
 
 
-        // ClearLevelCooldown gates the clear sequence. ClearLevel sets it to 1 after its first 0.1
-        // s wait and back to 0 just before loading the next scene.
+        // ClearLevelCooldown gates the clear sequence. ClearLevel sets it to 1 as it starts and back
+        // to 0 just before loading the next scene.
         if (actualValue >= maxValue && ClearLevelCooldown == 0.0f)
         {
             StartCoroutine(ClearLevel());
@@ -405,9 +405,9 @@ public class StageScript : MonoBehaviour
             }
         }
 
-        if (musicVolume == 1.0f)
+        if (musicVolume > 1.0f)
         {
-            musicVolume += 0.0f;
+            musicVolume = 1.0f;
         }
 
         if (Input.GetKey("f"))
@@ -420,9 +420,9 @@ public class StageScript : MonoBehaviour
             }
         }
 
-        if (musicVolume == 0.0f)
+        if (musicVolume < 0.0f)
         {
-            musicVolume -= 0.0f;
+            musicVolume = 0.0f;
         }
 
         audioSource.volume = musicVolume;
@@ -593,6 +593,7 @@ public class StageScript : MonoBehaviour
     /// </summary>
     IEnumerator ClearLevel()
     {
+        ClearLevelCooldown = 1;
         // SaveGame is a flag that GameStatusScript is expected to read while it is 1. It is held
         // for 0.1 s and then cleared.
         if (OnLevel < 5.0f)
@@ -602,7 +603,6 @@ public class StageScript : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
         GameStatusScript.SaveGame = 0;
-        ClearLevelCooldown = 1;
         PlayerScript.ToEvent = 1;
         yield return new WaitForSeconds(0.1f);
         PlayerScript.ShowClimaxPanel = 1;

@@ -376,12 +376,10 @@ public class StageTrialScript : MonoBehaviour
             StartCoroutine(VolumeCooldownVoid());
         }
 
-        // These checks add or subtract 0, so the volume is not bounded here. AudioSource.volume
-        // clamps to 0 to 1, but musicVolume and the stored GameStatusScript value can go beyond
-        // that.
-        if(musicVolume == 1)
+        // These checks keep musicVolume, and the stored GameStatusScript value, within 0 to 1.
+        if(musicVolume > 1)
         {
-            musicVolume = musicVolume + 0f;
+            musicVolume = 1;
         }
 
         if(Input.GetKey("f") && VolumeCooldown == 0)
@@ -390,9 +388,9 @@ public class StageTrialScript : MonoBehaviour
             StartCoroutine(VolumeCooldownVoid());
         }
 
-        if(musicVolume == 0)
+        if(musicVolume < 0)
         {
-            musicVolume = musicVolume - 0f;
+            musicVolume = 0;
         }
 
         audioSource.volume = musicVolume;

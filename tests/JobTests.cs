@@ -163,6 +163,17 @@ public class JobTests : GameTest
         Press("f");
         Press("f");
         Assert.Equal(0.15f, music.volume, 3);
+
+        // The full stage keeps the volume within 0 to 1, also in the value it stores.
+        GameStatusScript.MusicVolume = 0.95f;
+        EngineHost.Load("TheLab2");
+        Run(0.1);
+        Press("g");
+        Assert.Equal(1f, GameStatusScript.MusicVolume);
+        Find<StageScript>().musicVolume = 0.05f;
+        Press("f");
+        Press("g");
+        Assert.Equal(0.1f, GameStatusScript.MusicVolume, 3);
     }
 
     [Fact]

@@ -154,8 +154,8 @@ public class RuleTests : GameTest
                 {
                     EngineHost.Frame();
                 }
-                Assert.Equal(points * (1 + doubled), PlayerScript.Score);
                 Run(0.2);
+                Assert.Equal(points * (1 + doubled), PlayerScript.Score);
             }
         }
     }
@@ -258,7 +258,8 @@ public class RuleTests : GameTest
         Run(0.05);
         StageScript.BSAmount = 40;
         Run(0.3);
-        Assert.Contains("saving", Log);
+        // One clear sequence: GameStatusScript saves on each step of its own 0.05 s hold.
+        Assert.Equal(3, Regex.Matches(Log, "saving").Count);
         Assert.True(File.Exists(SaveFile));
         Assert.True(Find<PlayerScript>().PanelClimax.activeSelf);
         Run(3.6);

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,7 @@ public class SaveTests : GameTest
 
         Assert.Equal(1, Exceptions("SerializationException: Unexpected type in save file: System.Collections.ArrayList"));
         Assert.Equal(0f, GameStatusScript.CanLoad);
+        Assert.DoesNotContain(SaveFile, Directory.GetFiles("/proc/self/fd").Select(fd => new FileInfo(fd).LinkTarget));
         Assert.Equal(0.1f, Find<StageScript>().audioSource.volume, 3);
     }
 }
