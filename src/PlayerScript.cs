@@ -161,12 +161,12 @@ public class PlayerScript : MonoBehaviour
         // other label is produced here.
         if (GradeCifraCP <= 0)
         {
-            GradeTextClimaxPanel.text = ("Grade E");
+            GradeTextClimaxPanel.text = "Grade E";
         }
 
         if (GradeCifraCP > 0)
         {
-            GradeTextClimaxPanel.text = ("Grade A");
+            GradeTextClimaxPanel.text = "Grade A";
         }
 
         AttackTLevelfloat = AttackTLevel;

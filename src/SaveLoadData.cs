@@ -14,7 +14,7 @@ public class SaveLoadData : MonoBehaviour
     {
         GameStatus gameStatus = new GameStatus(saveGameStatusScript);
         using FileStream fileStream = new FileStream(Application.persistentDataPath + "/X-TaliliRinkdess.sav", FileMode.Create);
-        new BinaryFormatter().Serialize(fileStream, (object)gameStatus);
+        new BinaryFormatter().Serialize(fileStream, gameStatus);
         fileStream.Close();
     }
 
@@ -31,11 +31,11 @@ public class SaveLoadData : MonoBehaviour
             // This binder must be set before Deserialize. Without it, the file could name any
             // loadable type.
             formatter.Binder = new GameStatusBinder();
-            GameStatus gameStatus = (GameStatus)formatter.Deserialize((Stream)fileStream);
+            GameStatus gameStatus = (GameStatus)formatter.Deserialize(fileStream);
             fileStream.Close();
             return gameStatus;
         }
-        return (GameStatus)null;
+        return null;
     }
 
     /// <summary>
