@@ -561,9 +561,9 @@ public class StageTrialScript : MonoBehaviour
     /// </summary>
     public void SetModelFEx()
     {
-        int x = Random.Range(0, RandomState.Length);
+        int modelIndex = Random.Range(0, RandomState.Length);
         
-        if(x == 0)
+        if(modelIndex == 0)
         {
             ModelFEx020.SetActive(true);
 
@@ -579,7 +579,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx020.SetActive(false);
         }
         
-        if(x == 1)
+        if(modelIndex == 1)
         {
             ModelFEx01.SetActive(true);
 
@@ -595,7 +595,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx01.SetActive(false);
         }
 
-        if(x == 2)
+        if(modelIndex == 2)
         {
             ModelFEx02.SetActive(true);
 
@@ -611,7 +611,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx02.SetActive(false);
         }
   
-        if(x == 3)
+        if(modelIndex == 3)
         {
             ModelFEx03.SetActive(true);
 
@@ -627,7 +627,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx03.SetActive(false);
         }
 
-        if(x == 4)
+        if(modelIndex == 4)
         {
             ModelFEx04.SetActive(true);
 
@@ -643,7 +643,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx04.SetActive(false);
         }
 
-        if(x == 5)
+        if(modelIndex == 5)
         {
             ModelFEx05.SetActive(true);
 
@@ -659,7 +659,7 @@ public class StageTrialScript : MonoBehaviour
             ModelFEx05.SetActive(false);
         }
 
-        if(x == 6)
+        if(modelIndex == 6)
         {
             ModelFEx06.SetActive(true);
 
