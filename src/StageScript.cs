@@ -117,8 +117,8 @@ public class StageScript : MonoBehaviour
         MusicState = 1.0f;
         VolumeCooldown = 0.0f;
 
-        // The volume comes from GameStatusScript so that it survives scene loads. Line 130 then
-        // applies it directly, whatever the two checks above did.
+        // The volume comes from GameStatusScript so that it survives scene loads. The assignment
+        // after the two checks below then applies it directly, whatever they did.
         musicVolume = GameStatusScript.MusicVolume;
         if (musicVolume == 0.0f)
         {
