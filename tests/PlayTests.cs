@@ -3,8 +3,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test a job, through the example's scenes as a player would run them.</summary>
-public class JobTests : GameTest
+/// <summary>What a player does and sees, through the example's scenes as a player would run them.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
     public void BootShowsTheAdvisoryThenTheIntroWhichFadesIntoTheTrialMenu()
