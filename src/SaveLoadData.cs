@@ -15,7 +15,6 @@ public class SaveLoadData : MonoBehaviour
         GameStatus gameStatus = new GameStatus(saveGameStatusScript);
         using FileStream fileStream = new FileStream(Application.persistentDataPath + "/X-TaliliRinkdess.sav", FileMode.Create);
         new BinaryFormatter().Serialize(fileStream, gameStatus);
-        fileStream.Close();
     }
 
     /// <summary>
@@ -32,7 +31,6 @@ public class SaveLoadData : MonoBehaviour
             // loadable type.
             formatter.Binder = new GameStatusBinder();
             GameStatus gameStatus = (GameStatus)formatter.Deserialize(fileStream);
-            fileStream.Close();
             return gameStatus;
         }
         return null;
